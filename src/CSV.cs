@@ -96,8 +96,8 @@ public class CSV
         {
             return "";
         }
-        int row = m_ArrayData.Count - 1;
-        int line = m_ArrayData[0].Length - 1;
+        int row = m_ArrayData.Count;
+        int line = m_ArrayData[0].Length;
         int i = 1;
         while (i < row)
         {

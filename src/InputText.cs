@@ -2,7 +2,7 @@ using UnityEngine.Events;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class InputTextToBox : MonoBehaviour
+public class InputText : MonoBehaviour
 {
     public GameObject box;
     Button me;
