@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class BasicAnalyse:MonoBehaviour
 {
@@ -109,6 +110,10 @@ public class BasicAnalyse:MonoBehaviour
         rname = robotName.GetComponent<SendDialog>();
         isend = ISend.GetComponent<SendDialog>();
         iname = myName.GetComponent<SendDialog>();
+        //点击选项即选择
+        choice1.GetComponent<Button>().onClick.AddListener(() => Choose(MeChoice.me1));
+        choice2.GetComponent<Button>().onClick.AddListener(() => Choose(MeChoice.me2));
+        choice3.GetComponent<Button>().onClick.AddListener(() => Choose(MeChoice.me3));
     }
 
 

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -29,5 +32,38 @@ public abstract class GameTest
                 il.Emit(OpCodes.Ret);
                 init.Invoke(null, null);
             }
+    }
+
+    //聊天里出现过的话，按顺序
+    protected static List<string> Said()
+    {
+        return Engine.Objects.Where(go => go.name.EndsWith("Bubble(Clone)")).Select(go => go.GetComponent<Text>().text).ToList();
+    }
+
+    protected static string Shown(string name)
+    {
+        return Phone.Named(name).GetComponent<Text>().text;
+    }
+
+    //点选项，再点发送键
+    protected static void Answer(int choice, string prefix = "")
+    {
+        Phone.Do("tap " + prefix + "Choice" + choice);
+        Phone.Do("tap " + prefix + "Send");
+    }
+
+    protected static object Static(string name)
+    {
+        return typeof(BasicAnalyse).GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+    }
+
+    protected static void SetStatic(string name, object value)
+    {
+        typeof(BasicAnalyse).GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    protected static object Run(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
     }
 }

@@ -1,6 +1,7 @@
 // Unity 引擎的替身（stand-in for Unity）：只有游戏脚本调用的成员。宿主的部分在 Engine.cs。
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -78,6 +79,11 @@ namespace UnityEngine
                 if (component is T found)
                     return found;
             return default;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
         }
 
         public T GetComponentInChildren<T>()

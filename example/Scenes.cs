@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 在代码里建场景的物体，如同 Unity 场景里保存的那样（美术留空）
+/// </summary>
+public static class Scenes
+{
+    static GameObject Obj(string name, GameObject parent = null)
+    {
+        var go = new GameObject(name);
+        if (parent != null)
+            go.transform.parent = parent.transform;
+        return go;
+    }
+
+    static Text Label(string name, GameObject parent, string text = "")
+    {
+        var label = Obj(name, parent).AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    //对话框：气泡预制体、父物体、聊天面板
+    static GameObject Box<T>(string name, GameObject panel, int page, string myname = "") where T : SendDialog, new()
+    {
+        var box = Obj(name);
+        var send = box.AddComponent<T>();
+        send.beSent = Engine.Prefab(new GameObject(name + "Bubble"));
+        send.beSent.AddComponent<Text>();
+        send.parent = panel.transform;
+        send.dialogPanel = panel;
+        send.PageIndexLessFive = page;
+        send.myname = myname;
+        return box;
+    }
+
+    //选项：按钮和它子物体上的文字，点击写入输入框
+    static GameObject Choice(string name, GameObject parent, GameObject inputBox, string text = "")
+    {
+        var choice = Obj(name, parent);
+        choice.AddComponent<Image>();
+        choice.AddComponent<Button>();
+        choice.AddComponent<InputText>().box = inputBox;
+        Label(name + "Text", choice, text);
+        return choice;
+    }
+
+    static GameObject SendButton(string name, GameObject parent, GameObject story)
+    {
+        var send = Obj(name, parent);
+        send.AddComponent<Button>();
+        send.AddComponent<InputTextBox>().story = story;
+        return send;
+    }
+
+    //机器人的选项、输入框、发送键和四个对话框
+    static void Chat(BasicAnalyse robot, string prefix, GameObject page, GameObject panel, int index, string robotName)
+    {
+        var choices = Obj(prefix + "Choices", page);
+        var input = Label(prefix + "InputBox", page).gameObject;
+        robot.choice1 = Choice(prefix + "Choice1", choices, input);
+        robot.choice2 = Choice(prefix + "Choice2", choices, input);
+        robot.choice3 = Choice(prefix + "Choice3", choices, input);
+        SendButton(prefix + "Send", page, robot.gameObject);
+        robot.robotSend = Box<SendDialog>(prefix + "RobotSend", panel, index);
+        robot.ISend = Box<SendDialog>(prefix + "ISend", panel, index);
+        robot.robotName = Box<SendDialog>(prefix + "RobotName", panel, index, robotName);
+        robot.myName = Box<SendDialog>(prefix + "MyName", panel, index, "我");
+    }
+
+    static GameObject File(string name, string fileName)
+    {
+        var file = Obj(name);
+        file.AddComponent<ReadCsv>().fileName = fileName;
+        return file;
+    }
+
+    public static void MainScene()
+    {
+        var desktop = Obj("Desktop");
+        var chatPage = Obj("ChatPage", desktop);
+        var chatPanel = Obj("ChatPanel", chatPage);
+
+        var story = Obj("Story").AddComponent<StoryControl>();
+        story.chapters = new GameObject[7];
+        for (int i = 1; i <= 6; i++)
+            story.chapters[i] = File("Chapter" + i, "chapter" + i);
+        story.chapters[0] = story.chapters[1];
+        Chat(story, "", chatPage, chatPanel, 0, "R-76");
+        File("AddressBook", "addressbook");
+
+        var endings = Obj("Endings").AddComponent<Endings>();
+        endings.endScene = "End";
+        endings.news = "News";
+        Obj("Loader").AddComponent<LoadNewScene>();
+        Obj("HeartLine").AddComponent<Image>();
+        var black = Obj("Black");
+        black.AddComponent<Image>().color = new Color(0, 0, 0, 0);
+        black.AddComponent<Transition>();
+    }
+}
