@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public static class Phone
 {
     static Dictionary<(GameObject, string), string> seen = new Dictionary<(GameObject, string), string>();
+    static string scene;
 
     public static void Main()
     {
@@ -29,6 +30,7 @@ public static class Phone
     public static void Start()
     {
         Engine.scenes["Main"] = Scenes.MainScene;
+        Engine.scenes["End"] = Scenes.EndScene;
         Engine.Load("Main");
         Changes();
         Engine.Run(3);
@@ -107,7 +109,7 @@ public static class Phone
                 state[": "] = text.text;
             var graphic = go.GetComponent<Graphic>();
             if (graphic != null)
-                state[" alpha "] = graphic.color.a.ToString("F1", CultureInfo.InvariantCulture);
+                state[" color "] = string.Join(" ", new[] { graphic.color.r, graphic.color.g, graphic.color.b, graphic.color.a }.Select(c => c.ToString("F1", CultureInfo.InvariantCulture)));
             if (go.GetComponent<Image>() != null)
                 state[" image "] = go.GetComponent<Image>().enabled ? "on" : "off";
             var rect = (RectTransform)go.transform;
@@ -123,8 +125,9 @@ public static class Phone
                     changed.Add(go.name + part.Key + part.Value);
             }
         }
-        if (!Engine.Objects.Any(go => seen.Keys.Any(k => k.Item1 == go)) && seen.Count > 0)
-            lines.Insert(0, "-- a new scene --");
+        if (scene != Engine.scene)
+            lines.Insert(0, "-- scene " + Engine.scene + " --");
+        scene = Engine.scene;
         seen = now;
         return string.Join("\n", lines.Concat(changed));
     }

@@ -76,6 +76,24 @@ public static class Scenes
         return file;
     }
 
+    //读对话记录的文件和它的三个对话框
+    static void History(Read_Display_dialog history, string fileName, GameObject panel, int page)
+    {
+        history.fileName = fileName;
+        history.robotSay = Box<DisplayDialoge>(history.gameObject.name + "Robot", panel, page);
+        history.iSay = Box<DisplayDialoge>(history.gameObject.name + "Me", panel, page);
+        history.time = Box<DisplayDialoge>(history.gameObject.name + "Time", panel, page);
+    }
+
+    //结局场景：新闻，然后显示结局
+    public static void EndScene()
+    {
+        var news = Obj("News").AddComponent<Read_Display_dialog>();
+        news.ABCidReadOnce = true;
+        History(news, "news", Obj("NewsPanel"), 3);
+        Obj("Begin").AddComponent<BeginInstruction>();
+    }
+
     public static void MainScene()
     {
         var desktop = Obj("Desktop");
@@ -89,6 +107,29 @@ public static class Scenes
         story.chapters[0] = story.chapters[1];
         Chat(story, "", chatPage, chatPanel, 0, "R-76");
         File("AddressBook", "addressbook");
+
+        //第二个机器人，和它的红点
+        var secondPage = Obj("SecondPage", desktop);
+        var secondPanel = Obj("SecondPanel", secondPage);
+        var second = Obj("SecondRobot").AddComponent<SecondRobot>();
+        second.chapter = File("SecondChapter", "second");
+        Chat(second, "Second", secondPage, secondPanel, 1, "R-77");
+        var mark = Obj("RedMark", secondPage);
+        mark.AddComponent<Image>();
+        mark.AddComponent<RedMark>();
+
+        //对话记录和简单回复
+        var historyPage = Obj("HistoryPage", desktop);
+        var historyPanel = Obj("HistoryPanel", historyPage);
+        var history = Obj("History").AddComponent<Read_Display_dialog>();
+        History(history, "history", historyPanel, 2);
+        var choosePanel = Obj("ChoosePanel", historyPage);
+        var historyInput = Label("HistoryInputBox", historyPage).gameObject;
+        Choice("HistoryChoice1", choosePanel, historyInput, "我记得。");
+        Choice("HistoryChoice2", choosePanel, historyInput, "忘了吧。");
+        var simple = SendButton("HistorySend", historyPage, null).AddComponent<SendDialogSimple>();
+        simple.Isend = history.iSay;
+        simple.choosePanel = choosePanel;
 
         var endings = Obj("Endings").AddComponent<Endings>();
         endings.endScene = "End";

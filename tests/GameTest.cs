@@ -34,10 +34,11 @@ public abstract class GameTest
             }
     }
 
-    //聊天里出现过的话，按顺序
+    //主线聊天里出现过的话，按顺序
     protected static List<string> Said()
     {
-        return Engine.Objects.Where(go => go.name.EndsWith("Bubble(Clone)")).Select(go => go.GetComponent<Text>().text).ToList();
+        var boxes = new[] { "RobotSend", "ISend", "RobotName", "MyName" }.Select(box => box + "Bubble(Clone)");
+        return Engine.Objects.Where(go => boxes.Contains(go.name)).Select(go => go.GetComponent<Text>().text).ToList();
     }
 
     protected static string Shown(string name)
