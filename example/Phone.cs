@@ -109,7 +109,7 @@ public static class Phone
                 state[": "] = text.text;
             var graphic = go.GetComponent<Graphic>();
             if (graphic != null)
-                state[" color "] = string.Join(" ", new[] { graphic.color.r, graphic.color.g, graphic.color.b, graphic.color.a }.Select(c => c.ToString("F1", CultureInfo.InvariantCulture)));
+                state[" color "] = string.Join(" ", new[] { graphic.color.r, graphic.color.g, graphic.color.b, graphic.color.a }.Select(c => (Math.Round(c, 1) + 0).ToString("F1", CultureInfo.InvariantCulture)));
             if (go.GetComponent<Image>() != null)
                 state[" image "] = go.GetComponent<Image>().enabled ? "on" : "off";
             var rect = (RectTransform)go.transform;

@@ -55,7 +55,7 @@ public static class Scenes
     }
 
     //机器人的选项、输入框、发送键和四个对话框
-    static void Chat(BasicAnalyse robot, string prefix, GameObject page, GameObject panel, int index, string robotName)
+    static GameObject Chat(BasicAnalyse robot, string prefix, GameObject page, GameObject panel, int index, string robotName)
     {
         var choices = Obj(prefix + "Choices", page);
         var input = Label(prefix + "InputBox", page).gameObject;
@@ -67,6 +67,7 @@ public static class Scenes
         robot.ISend = Box<SendDialog>(prefix + "ISend", panel, index);
         robot.robotName = Box<SendDialog>(prefix + "RobotName", panel, index, robotName);
         robot.myName = Box<SendDialog>(prefix + "MyName", panel, index, "我");
+        return choices;
     }
 
     static GameObject File(string name, string fileName)
@@ -96,17 +97,36 @@ public static class Scenes
 
     public static void MainScene()
     {
+        Obj("Touch").AddComponent<Slide>();
         var desktop = Obj("Desktop");
+        desktop.AddComponent<SlideDesktop>();
         var chatPage = Obj("ChatPage", desktop);
         var chatPanel = Obj("ChatPanel", chatPage);
+        chatPanel.AddComponent<PanelSlidePhone>();
+        var tip = Label("Tip", chatPage, "左右滑动翻页，上下滑动看聊天");
+        tip.gameObject.AddComponent<TextAutoFade>();
 
         var story = Obj("Story").AddComponent<StoryControl>();
         story.chapters = new GameObject[7];
         for (int i = 1; i <= 6; i++)
             story.chapters[i] = File("Chapter" + i, "chapter" + i);
         story.chapters[0] = story.chapters[1];
-        Chat(story, "", chatPage, chatPanel, 0, "R-76");
+        var choices = Chat(story, "", chatPage, chatPanel, 0, "R-76");
         File("AddressBook", "addressbook");
+
+        //收起选项的按钮和箭头；continue的提示
+        var arrow = Obj("Arrow", chatPage);
+        arrow.AddComponent<Image>();
+        arrow.AddComponent<ImageAutoFade>();
+        arrow.SetActive(false);
+        var revert = Obj("Revert", chatPage);
+        revert.AddComponent<Button>();
+        var revertChoice = revert.AddComponent<RevertChoice>();
+        revertChoice.wordsChoice = choices;
+        revertChoice.arrow = arrow;
+        var indicate = Obj("ContinueArrow", chatPage);
+        indicate.SetActive(false);
+        Obj("Indicate").AddComponent<MoveIndicate>().indicate = indicate;
 
         //第二个机器人，和它的红点
         var secondPage = Obj("SecondPage", desktop);
