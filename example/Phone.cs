@@ -23,7 +23,14 @@ public static class Phone
             if (line.Trim() == "")
                 continue;
             Console.WriteLine("> " + line);
-            Console.WriteLine(Do(line));
+            try
+            {
+                Console.WriteLine(Do(line));
+            }
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
     }
 

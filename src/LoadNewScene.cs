@@ -8,8 +8,6 @@ using UnityEngine.SceneManagement;
 public class LoadNewScene : MonoBehaviour
 {
     public static LoadNewScene instance;
-    [Tooltip("黑屏后等待多久加载")]
-    public float waitForSeconds = 1f;
 
     void Awake()
     {
@@ -24,7 +22,7 @@ public class LoadNewScene : MonoBehaviour
 
     IEnumerator Load(string sceneName)
     {
-        yield return new WaitForSeconds(waitForSeconds);
+        yield return new WaitForSeconds(1f);
         SceneManager.LoadScene(sceneName);
     }
 }
