@@ -46,12 +46,11 @@ public static class Scenes
         return choice;
     }
 
-    static GameObject SendButton(string name, GameObject parent, GameObject story)
+    static T SendButton<T>(string name, GameObject parent) where T : InputTextBox, new()
     {
         var send = Obj(name, parent);
         send.AddComponent<Button>();
-        send.AddComponent<InputTextBox>().story = story;
-        return send;
+        return send.AddComponent<T>();
     }
 
     //机器人的选项、输入框、发送键和四个对话框
@@ -62,7 +61,7 @@ public static class Scenes
         robot.choice1 = Choice(prefix + "Choice1", choices, input);
         robot.choice2 = Choice(prefix + "Choice2", choices, input);
         robot.choice3 = Choice(prefix + "Choice3", choices, input);
-        SendButton(prefix + "Send", page, robot.gameObject);
+        SendButton<InputTextBox>(prefix + "Send", page).story = robot.gameObject;
         robot.robotSend = Box<SendDialog>(prefix + "RobotSend", panel, index);
         robot.ISend = Box<SendDialog>(prefix + "ISend", panel, index);
         robot.robotName = Box<SendDialog>(prefix + "RobotName", panel, index, robotName);
@@ -147,7 +146,7 @@ public static class Scenes
         var historyInput = Label("HistoryInputBox", historyPage).gameObject;
         Choice("HistoryChoice1", choosePanel, historyInput, "我记得。");
         Choice("HistoryChoice2", choosePanel, historyInput, "忘了吧。");
-        var simple = SendButton("HistorySend", historyPage, null).AddComponent<SendDialogSimple>();
+        var simple = SendButton<SendDialogSimple>("HistorySend", historyPage);
         simple.Isend = history.iSay;
         simple.choosePanel = choosePanel;
 

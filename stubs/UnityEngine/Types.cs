@@ -62,7 +62,7 @@ namespace UnityEngine
         public static void Log(object message) { Console.Error.WriteLine(message); }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
