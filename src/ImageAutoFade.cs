@@ -61,6 +61,11 @@ public class ImageAutoFade : MonoBehaviour
             if(!fadeout)
             StartCoroutine("FadeOut"); 
         }
+        else
+        {
+            //隐藏时协程已停下
+            fadeout = false;
+        }
         fadein = false;
         beFade.color = transColor + new Color(0, 0, 0, originA);
     }
@@ -96,8 +101,7 @@ public class ImageAutoFade : MonoBehaviour
 
         float t = 0f;
 
-        int max = (int)(60f/fadeSpeed);
-        for (int i = 0; i < max; i++)
+        while (t < originA)
         {
             if (t < originA)
                 t += Time.deltaTime * fadeSpeed;
@@ -131,9 +135,7 @@ public class ImageAutoFade : MonoBehaviour
 
         float t = originA;
 
-        int max = (int)(60f / fadeSpeed);
-
-        for (int i = 0; i < max; i++)
+        while (t > 0)
         {
             t -= Time.deltaTime * fadeSpeed;
             beFade.color = transColor + new Color(0, 0, 0, t);

@@ -23,7 +23,8 @@ public class PanelSlidePhone : MonoBehaviour
     {
         Slide.Up -= Up;
         Slide.Down -= Down;
-
+        //隐藏时协程已停下
+        corou = 0;
     }
 
     void Up()

@@ -39,7 +39,12 @@ public class TextAutoFade : MonoBehaviour
 
     private void OnDisable()
     {
-
+        //隐藏时协程已停下，淡入淡出要重新开始
+        fadein = false;
+        if (!gameObject.activeInHierarchy)
+        {
+            fadeout = false;
+        }
         if (gameObject.activeInHierarchy && !auto&&!fadeout)
         {
             StartCoroutine("FadeOut");
@@ -66,8 +71,7 @@ public class TextAutoFade : MonoBehaviour
         }
         fadein = true;
         float t = 0;
-        var max = (int)(60 / fadeSpeed);
-        for (int i = 0; i < max; i++)
+        while (t < originA)
         {
             if (t < originA)
             {
@@ -93,8 +97,7 @@ public class TextAutoFade : MonoBehaviour
         }
         fadeout = true;
         float t = originA;
-        var max = (int)(60 / fadeSpeed);
-        for (int i = 0; i < max; i++)
+        while (t > 0)
         {
             t -= Time.deltaTime * fadeSpeed;
             beFade.color = transColor + new Color(0, 0, 0, t);

@@ -52,6 +52,26 @@ public class ScreenTests : GameTest
         Assert.Equal(1, lefts);
     }
 
+    //滑动中面板被隐藏几次，之后的滑动照样滚动
+    [Fact]
+    public void SlidesCutOffByHidingThePanelDoNotBlockLaterOnes()
+    {
+        Phone.Start();
+        foreach (int choice in new[] { 1, 2, 1, 1 })
+            Answer(choice);
+        var panel = Phone.Named("ChatPanel");
+        var down = new Vector2(0, -800);
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Swipe(new Vector2(540, 1000), new Vector2(540, 1000) + down * (i == 1 ? -1 : 1));
+            panel.SetActive(false);
+            panel.SetActive(true);
+        }
+        float bottom = Rect("ChatPanel").anchoredPosition.y;
+        Phone.Do("swipe up");
+        Assert.True(Rect("ChatPanel").anchoredPosition.y > bottom);
+    }
+
     //任务8：显示的物体淡入；auto的等待后淡出并隐藏；FadeOff在调用时淡出
     [Fact]
     public void ShownObjectsFadeInAutoOnesFadeOutFadeOffOnCall()
@@ -66,6 +86,50 @@ public class ScreenTests : GameTest
         Phone.Do("wait 5");
         Assert.Equal(1, Alpha("Arrow"), 2);
         Assert.True(Phone.Named("Arrow").activeSelf);
+        Phone.Do("call Arrow FadeOff");
+        Assert.False(Phone.Named("Arrow").activeSelf);
+    }
+
+    //每秒帧数高于60时，淡入淡出照样走到底
+    [Fact]
+    public void FadesRunToTheEndAtAHigherFrameRate()
+    {
+        Engine.step = 1f / 120;
+        Phone.Start();
+        Engine.Run(1);
+        Phone.Named("Tip").SetActive(true);
+        Engine.Run(1);
+        Assert.InRange(Alpha("Tip"), 0.99f, 1.05f);
+
+        Engine.Tap(Phone.Named("Revert"));
+        Engine.Run(1);
+        Assert.InRange(Alpha("Arrow"), 0.99f, 1.05f);
+        Phone.Named("Arrow").SendMessage("FadeOff");
+        Engine.Run(0.4f);
+        Assert.InRange(Alpha("Arrow"), 0.01f, 0.5f);
+    }
+
+    //淡入淡出中途被隐藏，再显示时重新淡入，之后照样淡出
+    [Fact]
+    public void FadesCutOffByHidingStartOverWhenShown()
+    {
+        Phone.Start();
+        Engine.Run(1);
+        var tip = Phone.Named("Tip");
+        tip.SetActive(true);
+        Engine.Run(0.3f);
+        tip.SetActive(false);
+        tip.SetActive(true);
+        Engine.Run(0.3f);
+        Assert.InRange(Alpha("Tip"), 0.01f, 0.99f);
+        Engine.Run(3.5f);
+        Assert.False(tip.activeSelf);
+
+        Phone.Do("tap Revert");
+        Phone.Named("Arrow").SendMessage("FadeOff");
+        Engine.Run(0.2f);
+        Phone.Do("tap Revert");
+        Phone.Do("tap Revert");
         Phone.Do("call Arrow FadeOff");
         Assert.False(Phone.Named("Arrow").activeSelf);
     }
