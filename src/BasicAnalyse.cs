@@ -228,8 +228,7 @@ public class BasicAnalyse:MonoBehaviour
     {
         if (lastId == "")
             return "";
-        int n = 0;
-        n = int.Parse(lastId);
+        int n = int.Parse(lastId);
         n++;
         return n.ToString();
     }
@@ -378,8 +377,8 @@ public class BasicAnalyse:MonoBehaviour
         if (say == "")
             return;
         Debug.Log(say);
-        rname.gameObject.GetComponent<SendDialog>().SendName();
-        rsend.gameObject.GetComponent<SendDialog>().Send(say);
+        rname.SendName();
+        rsend.Send(say);
     }
    
 }

@@ -83,8 +83,7 @@ public class CSV
 
     public string GetStringByNumberIdAndName(int id, string name)
     {
-        string _id = id.ToString();
-        return GetStringByIdAndName(_id, name);
+        return GetStringByIdAndName(id.ToString(), name);
     }
     /// <summary>
     /// 通过关键词读取

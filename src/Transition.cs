@@ -59,8 +59,7 @@ public class Transition : MonoBehaviour
         while (t < 1)
         {
             t += Time.deltaTime * 2 * fadeOutSpeed;
-            Color a = new Color(0, 0, 0, t) + originTranspColor;
-            black.color = a;
+            black.color = new Color(0, 0, 0, t) + originTranspColor;
             timer1++;
             if (timer1 > 1000)
             {
@@ -77,8 +76,7 @@ public class Transition : MonoBehaviour
         while (t > 0)
         {
             t -= Time.deltaTime * fadeInSpeed;
-            Color a = new Color(0, 0, 0, t) + originTranspColor;
-            black.color = a;
+            black.color = new Color(0, 0, 0, t) + originTranspColor;
             timer2++;
             if (timer2 > 1000)
             {
