@@ -268,7 +268,7 @@ public class BasicAnalyse:MonoBehaviour
          
     }
     /// <summary>
-    /// 在按下enter时由ButtonChoice
+    /// 在按下enter时由InputTextBox调用
     /// </summary>
     protected void EnterId(string _id)
     {

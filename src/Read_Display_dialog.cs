@@ -22,9 +22,9 @@ public class Read_Display_dialog : ReadCsv
             StartCoroutine("AutoDisplay");
         }
     }
-    string Say(string beginID, string who)
+    string Say(string id, string who)
     {
-        return GetStringByIdAndName(beginID, who);
+        return GetStringByIdAndName(id, who);
     }
 
     protected bool Analyse(string words)

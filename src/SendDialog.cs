@@ -62,11 +62,11 @@ public class SendDialog : MonoBehaviour
     public void SendName()
     {
         dialog = Instantiate(beSent, parent);
-        int time = System.DateTime.Now.Minute;
-        string clock = time.ToString();
-        if (time < 10)
+        int minute = System.DateTime.Now.Minute;
+        string clock = minute.ToString();
+        if (minute < 10)
         {
-            clock = "0" + time.ToString();
+            clock = "0" + minute.ToString();
         }
         dialog.GetComponent<Text>().text = myname + " 2076/3/21 " + System.DateTime.Now.Hour + ":" + clock;
         rectTransform = dialog.GetComponent<RectTransform>();

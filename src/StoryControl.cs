@@ -216,7 +216,7 @@ public class StoryControl : BasicAnalyse
         }
     }
     /// <summary>
-    /// 每20L10000ID对应一个文件
+    /// 每10000ID对应一个文件
     /// </summary>
     /// <param name="_sid"></param>
     int FileIndex(string _sid)
