@@ -103,8 +103,7 @@ public class ImageAutoFade : MonoBehaviour
 
         while (t < originA)
         {
-            if (t < originA)
-                t += Time.deltaTime * fadeSpeed;
+            t += Time.deltaTime * fadeSpeed;
             beFade.color = transColor + new Color(0, 0, 0, t);
             yield return null;
         }

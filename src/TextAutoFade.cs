@@ -73,10 +73,7 @@ public class TextAutoFade : MonoBehaviour
         float t = 0;
         while (t < originA)
         {
-            if (t < originA)
-            {
-                t += Time.deltaTime * fadeSpeed;
-            }
+            t += Time.deltaTime * fadeSpeed;
             beFade.color = transColor + new Color(0, 0, 0, t);
             yield return null;
         }
